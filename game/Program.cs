@@ -75,10 +75,11 @@ public static class Program
                 break;
             case "drag" when numbers && n.Length == 4:
                 Engine.MouseDown(n[0], n[1]);
+                Engine.Frame();
                 for (int step = 1; step <= DragSteps; step++)
                 {
-                    Engine.Frame();
                     Engine.MouseMove(n[0] + (n[2] - n[0]) * step / DragSteps, n[1] + (n[3] - n[1]) * step / DragSteps);
+                    Engine.Frame();
                 }
                 Engine.Frame();
                 Engine.MouseUp();

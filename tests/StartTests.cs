@@ -8,7 +8,7 @@ public class StartTests
     [Fact]
     public void OpensFrozenOnTheStartMenuAndBeginStartsTimeWithTheTypedName()
     {
-        Program.Open();
+        Play.Open(begin: false);
         Assert.Equal("menus: StartMenu", Play.Line(Program.Screen(), "menus"));
         Assert.Equal(0, Time.timeScale);
         Program.Command("type Ann");
@@ -20,7 +20,7 @@ public class StartTests
     [Fact]
     public void BeginWithAnEmptyNameKeepsTheDefault()
     {
-        Program.Open();
+        Play.Open(begin: false);
         Program.Command("press begin");
         Assert.Equal("Anonymous Player", Play.Game.NAME);
     }
@@ -28,7 +28,7 @@ public class StartTests
     [Fact]
     public void TheMapIsFortyByFortyTilesOfVariedHeightUnderTileMap()
     {
-        Program.Open();
+        Play.Open(begin: false);
         tile[,] map = Play.Map;
         Assert.Equal(new[] { 40, 40 }, new[] { map.GetLength(0), map.GetLength(1) });
         Assert.All(map.Cast<tile>(), t => Assert.InRange(t.height, 0, 30));
@@ -39,7 +39,7 @@ public class StartTests
     [Fact]
     public void TheFirstFrameSpawnsWaveOneAndTheNextWaveComesWhenNoEnemyIsLeft()
     {
-        Program.Open();
+        Play.Open(begin: false);
         Assert.Equal(27, Play.Named("Enemy(Clone)").Length);
         Assert.Equal(3, Play.Named("EnemyFlying(Clone)").Length);
         string screen = Program.Command("press begin");
