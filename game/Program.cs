@@ -143,10 +143,13 @@ public static class Program
 
         GameObject aaBullet = Prefab("AABullet");
         aaBullet.AddComponent<AAbullet>().bulletPreset = Projectile(aaBullet);
-        Mesh(Mesh(aaBullet));
-        Mesh(aaBullet.transform.GetChild(0).gameObject);
-        Mesh(Mesh(aaBullet));
-        Mesh(aaBullet.transform.GetChild(1).gameObject);
+        // Two children with two meshes each, as its explode() hides them.
+        for (int half = 0; half < 2; half++)
+        {
+            GameObject body = Mesh(aaBullet);
+            Mesh(body);
+            Mesh(body);
+        }
         GameObject laserShot = Prefab("Laser");
         laserShot.AddComponent<laser>().laserPreset = Projectile(laserShot);
         Mesh(laserShot);
