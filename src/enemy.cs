@@ -136,6 +136,8 @@ public class enemy : MonoBehaviour
         // SortedList keys must be unique, and here the keys are path costs.
         SortedList<float, Vector2> frontier = new SortedList<float, Vector2>();
 		frontier.Add(0, start);
+        // Tiles not reached yet hold the largest cost, so any path to them is cheaper.
+        for (int x = 0; x < 40; x++) for (int z = 0; z < 40; z++) cost_so_far[x, z] = float.MaxValue;
         came_from[(int)start.x, (int)start.y] = start;
         cost_so_far[(int)start.x, (int)start.y] = 0;
 
@@ -162,17 +164,18 @@ public class enemy : MonoBehaviour
                     float height_penalty = Mathf.Abs(TileHeightMap[(int)current.x, (int)current.y] - TileHeightMap[(int)next.x, (int)next.y]);
                     float newCost = cost_so_far[(int)current.x, (int)current.y] + height_penalty;
 					
-                    // A stored cost of 0 counts as not yet reached.
-                    if ( cost_so_far[(int)next.x, (int)next.y] == 0 || newCost < cost_so_far[(int)next.x, (int)next.y])
+                    if (newCost < cost_so_far[(int)next.x, (int)next.y])
                     {
                      
 						cost_so_far[(int)next.x, (int)next.y] = newCost;
 						
 						// Adding an existing key would throw ArgumentException, so an equal cost
-						// is nudged up by 0.0001.
+						// is nudged up by 0.0001 until its key is free.
 						if (frontier.ContainsKey(newCost))
 						{
-							frontier.Add(newCost+0.0001f, next);
+							float key = newCost + 0.0001f;
+							while (frontier.ContainsKey(key)) key += 0.0001f;
+							frontier.Add(key, next);
 						}
 						else
 						{

@@ -71,6 +71,24 @@ public class StartTests
     }
 
     [Fact]
+    public void AGroundEnemyFindsItsWayOverFlatGround()
+    {
+        Play.Open(begin: false);
+        GameObject walker = Play.Named("Enemy(Clone)")[5];
+        walker.GetComponent<enemy>().TileHeightMap = new float[40, 40];
+        Program.Command("press begin");
+        Play.KeepOnly(walker);
+        Vector3 walked = walker.transform.position;
+        Play.Until(() =>
+        {
+            walked = Play.Alive(walker) ? walker.transform.position : walked;
+            return !Play.Alive(walker);
+        }, 60);
+        Assert.InRange(walked.x, 38.5f, 39);
+        Assert.Equal(100 - 2, Play.Game.HEALTH);
+    }
+
+    [Fact]
     public void EscapePausesAndEscapeOrResumeGoesOn()
     {
         Play.Open();
