@@ -147,9 +147,8 @@ public class SaveScores : MonoBehaviour {
 	
     public void AddScore(float score, string name)
     {
-		string json = File.ReadAllText(jsonFilePath);
-		// Appends a comma and a new record to the existing text. ReadAllText throws if the file is
-		// missing.
+		string json = File.Exists(jsonFilePath) ? File.ReadAllText(jsonFilePath) : string.Empty;
+		// Appends a comma and a new record to the existing text; a missing file is created.
 		string entry = json + "," + System.Environment.NewLine +"{\"name\":\""+name+"\", \"score\":"+score+"}";
 		File.WriteAllText(jsonFilePath, entry);
     }

@@ -101,7 +101,8 @@ public class spawnTurret : MonoBehaviour
         }
 
 
-        if(Input.GetKeyDown(KeyCode.Escape))
+        // After death Escape does nothing, so time stays stopped behind the death menu.
+        if(Input.GetKeyDown(KeyCode.Escape) && !deathShowing)
         {
             if(menuShowing == false)
             {

@@ -31,6 +31,22 @@ public class DeathTests
     }
 
     [Fact]
+    public void DyingCreatesAMissingScoreFileAndEscapeCannotStartTimeAgain()
+    {
+        string scores = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Play.Open();
+        GameObject.Find("Player").GetComponent<SaveScores>().jsonFilePath = scores;
+        Play.Game.HEALTH = 0;
+        Assert.Contains("\nAnonymousPlayer 100\n", Program.Command("wait 1"));
+        Assert.True(File.Exists(scores));
+        File.Delete(scores);
+
+        Program.Command("key escape");
+        Assert.Equal("menus: DeathMenu", Play.Line(Program.Command("key escape"), "menus"));
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
     public void RestartBuildsTheSceneAfreshOnTheStartMenu()
     {
         Play.Open();
