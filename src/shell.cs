@@ -40,6 +40,11 @@ public class shell : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Once exploded the shell stays where it burst until the effect has played.
+        if (exploding)
+        {
+            return;
+        }
         float deltaTime = Time.time - startingTime;
 
         // Position is computed from time since launch rather than integrated per frame, so frame

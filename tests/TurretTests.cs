@@ -102,6 +102,12 @@ public class TurretTests
             return !flying.transform.GetChild(0).GetComponent<Renderer>().enabled || !Play.Alive(flying);
         }, 10);
         Assert.True(top > launch);
+        GameObject burst = null;
+        Play.Until(() => (burst = Play.Named("Shell(Clone)").FirstOrDefault(s => !s.transform.GetChild(0).GetComponent<Renderer>().enabled)) != null, 10);
+        Vector3 burstAt = burst.transform.position;
+        Program.Command("wait 0.4");
+        Assert.True(Play.Alive(burst));
+        Assert.Equal(burstAt, burst.transform.position);
         enemy[] enemies = Play.Named("Enemy(Clone)").Select(e => e.GetComponent<enemy>()).ToArray();
         Play.Until(() => enemies.Any(e => e.Health < e.OrginalHealth), 20);
     }
