@@ -11,6 +11,7 @@ public class AAbullet : MonoBehaviour
 
     public float speed = 40f;
     public float damadge = 30;
+    private bool exploding;
 
     public void Fire(Vector3 Direction)
     {
@@ -33,7 +34,8 @@ public class AAbullet : MonoBehaviour
 
     void OnTriggerEnter(Collider C)
     {
-        if (C.gameObject.tag == "enemyFlying") 
+        // The flag stops the bullet from dealing damage again during the explosion delay.
+        if (C.gameObject.tag == "enemyFlying" && !exploding) 
 		{
 			
             Debug.Log("BULLET HIT FLYING ENEMY");
@@ -49,6 +51,7 @@ public class AAbullet : MonoBehaviour
 	
 	void explode()
 	{
+		exploding = true;
 		// Hides the bullet's four meshes, which the prefab holds as two children with two children
 		// each.
 		gameObject.transform.GetChild(0).GetChild(0).GetComponent<Renderer>().enabled = false;

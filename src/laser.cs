@@ -11,6 +11,7 @@ public class laser : MonoBehaviour
 
     public float speed = 60f;
     public int damadge = 50; 
+    private bool exploding;
 
     public void Fire(Vector3 Direction)
     {
@@ -32,12 +33,13 @@ public class laser : MonoBehaviour
 
     void OnTriggerEnter(Collider C)
     {
-        if (C.gameObject.tag == "enemy")
+        // The flag stops a second trigger during the explosion delay from dealing damage again.
+        if (C.gameObject.tag == "enemy" && !exploding)
         {
             C.gameObject.GetComponent<enemy>().Health -= damadge;
             explode();
         }
-        if (C.gameObject.tag == "groundTile")
+        if (C.gameObject.tag == "groundTile" && !exploding)
         {
             explode();
         }
@@ -46,6 +48,7 @@ public class laser : MonoBehaviour
     {
         // Stopping the projectile keeps the effect at the point of impact.
         speed = 0f;
+        exploding = true;
         gameObject.transform.GetChild(0).GetComponent<Renderer>().enabled = false;
         laserPreset.Play();
 

@@ -101,7 +101,7 @@ public class turret : MonoBehaviour
             float toRoot;
             float nonroot;
             float preciseRoot = Mathf.Pow((Distance * gravity / (2 * (Power * Power))), 2);
-            float root = Mathf.Sqrt(1 - 4 * preciseRoot);
+            float root = Mathf.Sqrt(1 - 4 * preciseRoot) / 2;
             toRoot = 0.5f + root;
             nonroot = 0.5f - root;
             float rootedAngle = Mathf.Asin(Mathf.Sqrt(toRoot));
