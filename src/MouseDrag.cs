@@ -32,9 +32,9 @@ public class MouseDrag : MonoBehaviour
 
         // The z value is the distance from the camera, so higher tiles bring the turret closer.
         // For example, height 6 gives 46.
-        Vector3 hi = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 50 - (temp.height / 2) - 1);
+        Vector3 screenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 50 - (temp.height / 2) - 1);
 
-        Vector3 objectPos = Camera.main.ScreenToWorldPoint(hi);
+        Vector3 objectPos = Camera.main.ScreenToWorldPoint(screenPoint);
 
 
 
