@@ -153,8 +153,8 @@ public class enemy : MonoBehaviour
             }
 			
 
-            Vector2[] list_of_valid_tiles = new [] {Vector2.left, Vector2.right, Vector2.up, Vector2.down}; //find all possible directions to go
-            foreach (Vector2 direction in list_of_valid_tiles) //iterate through all possible directions to go 
+            Vector2[] possible_directions = new [] {Vector2.left, Vector2.right, Vector2.up, Vector2.down}; //find all possible directions to go
+            foreach (Vector2 direction in possible_directions) //iterate through all possible directions to go 
             {                
                 Vector2 next = direction + current;
 										   
