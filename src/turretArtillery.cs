@@ -102,10 +102,10 @@ public class turretArtillery : turretMain
         {
             float tanT1 = (-dx + Mathf.Sqrt(D)) / (2 * A);
             float tanT2 = (-dx - Mathf.Sqrt(D)) / (2 * A);
-            float T1 = Mathf.Atan(tanT2);
-            float T2 = Mathf.Atan(tanT1);
+            float T2 = Mathf.Atan(tanT2);
+            float T1 = Mathf.Atan(tanT1);
 
-            return T1;
+            return T2;
         }
         else
         {
