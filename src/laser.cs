@@ -34,12 +34,16 @@ public class laser : MonoBehaviour
     void OnTriggerEnter(Collider C)
     {
         // The flag stops a second trigger during the explosion delay from dealing damage again.
-        if (C.gameObject.tag == "enemy" && !exploding)
+        if (exploding)
+        {
+            return;
+        }
+        if (C.gameObject.tag == "enemy")
         {
             C.gameObject.GetComponent<enemy>().Health -= damadge;
             explode();
         }
-        if (C.gameObject.tag == "groundTile" && !exploding)
+        if (C.gameObject.tag == "groundTile")
         {
             explode();
         }
